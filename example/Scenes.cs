@@ -114,8 +114,8 @@ public static class Scenes
         kicker.ballPrefab.AddComponent<Ball>();
         kicker.ballPrefab.AddComponent<ParticleSystem>();
         kicker.ballForce = 20;
-        kicker.heightDiff = 1;
-        kicker.directionDiff = 1;
+        kicker.heightDiff = 1.5f;
+        kicker.directionDiff = 2;
         kicker.ballCurve = 5;
         kicker.minTouchTime = 0.05f;
         kicker.maxTouchTime = 1;
