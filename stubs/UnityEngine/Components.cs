@@ -35,7 +35,7 @@ namespace UnityEngine
         public GameObject gameObject { get; }
     }
 
-    public class Animator : Behaviour
+    public class Animator : Component
     {
         public float speed = 1;
 
@@ -48,7 +48,7 @@ namespace UnityEngine
     }
 
     // A portrait screen of 1080 x 1920 pixels seen through a 60-degree vertical field of view.
-    public class Camera : Behaviour
+    public class Camera : Component
     {
         public static Camera main => FindObjectOfType<Camera>();
 
@@ -67,7 +67,7 @@ namespace UnityEngine
     {
     }
 
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public void PlayOneShot(AudioClip clip)
         {

@@ -57,15 +57,12 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (GameObject go in objects.Where(g => !g.prefab && !g.destroyed).ToList())
+            foreach (GameObject go in objects.Where(g => !g.prefab && !g.destroyed && g.activeInHierarchy).ToList())
             {
                 foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>().Where(s => !s.awake))
                 {
-                    if (go.activeInHierarchy)
-                    {
-                        script.awake = true;
-                        Call(script, "Awake");
-                    }
+                    script.awake = true;
+                    Call(script, "Awake");
                 }
             }
         }

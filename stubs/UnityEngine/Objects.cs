@@ -137,11 +137,7 @@ namespace UnityEngine
             gameObject.Tree().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         // Runs the coroutine to its first yield now; the engine resumes it after Update.
         public void StartCoroutine(string methodName)
