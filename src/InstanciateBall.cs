@@ -79,7 +79,8 @@ public class InstanciateBall : MonoBehaviour
         if (GameManager.currentState == GameState.GameRunning)
         {
 
-            if (ballInstance != null)
+            // Only while the ball moves forward, so the curve that Ball stops on a rebound stays stopped.
+            if (ballInstance != null && ballInstance.GetComponent<Rigidbody>().velocity.z >= 0)
             {
                 Ball ball = ballInstance.GetComponent<Ball>();
                 // Swipes under 0.5 world units sideways count as straight and give no curve; left

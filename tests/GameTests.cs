@@ -215,7 +215,12 @@ public class GameTests
             Do("swipe 540 300 600 900 0.3");
             Assert.Equal(lives, ui.Lives);
             Assert.Equal(lives, ui.ballLives.Count(icon => icon.activeSelf));
+            // The ball bounces back toward the kicker, as the physics engine would report it: past that
+            // step's curve it curves no more.
+            Rigidbody body = Balls.Single().GetComponent<Rigidbody>();
+            body.velocity = new Vector3(0, 0, -1);
             Do("wait 3.1");
+            Assert.Equal(0, body.velocity.x, 0.2);
             Assert.Equal(lives > 0 ? 1 : 0, Balls.Length);
         }
         Assert.True(Named("GameOverMenu").activeSelf);
