@@ -8,7 +8,7 @@ public class Pause_Sound : MonoBehaviour
     public Sprite soundOff; // when MUTE is ON for icon on button
 
     /// <summary>
-    /// Starts true, so the first toggle mutes.
+    /// Set in Start from the global volume, which a mute keeps across scene loads.
     /// </summary>
     bool Sound = true;  // sound can either be false or true
 
@@ -38,6 +38,13 @@ public class Pause_Sound : MonoBehaviour
         }
         
         image = GetComponent<Image>();
+
+        Sound = AudioListener.volume > 0;
+        // The pause button shares this script; only the sound button shows soundOn.
+        if (!Sound && image.sprite == soundOn)
+        {
+            image.sprite = soundOff;
+        }
     }
 
     public void Pause() // BUTTON pressed

@@ -296,6 +296,12 @@ public class GameTests
         Do("click SoundButton AudioOnOff", "wall");
         Assert.Equal("soundOn", Named<Image>("SoundButton").sprite.name);
         Assert.Equal(new[] { "heard wallHitSound" }, Engine.Log);
+        // A mute outlasts a scene load: the new sound button shows it, and its first press unmutes.
+        Do("click SoundButton AudioOnOff");
+        Load("ChallengeMode", Play);
+        Assert.Equal(("soundOff", "pause"), (Named<Image>("SoundButton").sprite.name, Named<Image>("PauseButton").sprite.name));
+        Do("click SoundButton AudioOnOff", "wall");
+        Assert.Equal(new[] { "heard wallHitSound" }, Engine.Log);
     }
 
     [Fact]
