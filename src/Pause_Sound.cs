@@ -131,6 +131,8 @@ public class Pause_Sound : MonoBehaviour
         {
             ui.Round = 0;
             ui.Lives = 3;
+            // As in GameStart, so that a restart after a goal judges misses again.
+            challengeMode.goalScored = false;
 
             // The current round's objects are destroyed before round 0 is rebuilt, so two layouts
             // never exist together.

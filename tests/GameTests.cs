@@ -319,6 +319,9 @@ public class GameTests
         Assert.Equal("Round1Layout(Clone)", Named<ChallengeMode>("ChallengeMode").currentObjects.name);
         Assert.DoesNotContain(Engine.Objects, g => g.name == "Round2Layout(Clone)");
         Assert.Equal(Named<InstanciateBall>("Game").challengeBallPos[0].position, Balls.Single().transform.position);
+        // A restart right after a goal judges a miss again: a new ball comes.
+        Do("swipe 540 300 600 900 0.3", "goal", "click PauseButton Restart", "swipe 540 300 600 900 0.3", "wait 3.1");
+        Assert.Single(Balls);
     }
 
     [Fact]
