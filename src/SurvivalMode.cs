@@ -68,9 +68,8 @@ public class SurvivalMode : MonoBehaviour
         {
             Timer += 1 * Time.deltaTime;
 
-            // The elapsed seconds are rounded, so each obstacle is activated during the half
-            // second around its mark (e.g. 9.5 to 10.5 for the first); obstacles needs at least
-            // six entries.
+            // The elapsed seconds are rounded, so each obstacle is activated within half a second
+            // of its mark (e.g. 9.5 to 10.5 for the first); obstacles needs at least six entries.
             switch (Mathf.RoundToInt(Timer))
             {
                 case 10:
